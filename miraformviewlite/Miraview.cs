@@ -114,7 +114,6 @@ namespace miraformviewlite
 			// 
 			// Miraview
 			// 
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(744, 540);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.img_panel});

@@ -44,14 +44,14 @@ namespace miraformlite
 			// 
 			this.t_file.Location = new System.Drawing.Point(72, 8);
 			this.t_file.Name = "t_file";
-			this.t_file.Size = new System.Drawing.Size(264, 20);
+			this.t_file.Size = new System.Drawing.Size(248, 20);
 			this.t_file.TabIndex = 0;
 			// 
 			// b_browse
 			// 
-			this.b_browse.Location = new System.Drawing.Point(344, 8);
+			this.b_browse.Location = new System.Drawing.Point(328, 7);
 			this.b_browse.Name = "b_browse";
-			this.b_browse.Size = new System.Drawing.Size(32, 20);
+			this.b_browse.Size = new System.Drawing.Size(48, 22);
 			this.b_browse.TabIndex = 1;
 			this.b_browse.Text = "...";
 			this.b_browse.Click += new System.EventHandler(this.b_browse_Click);

@@ -672,6 +672,7 @@ namespace miraformlite
 			pg.Dock = System.Windows.Forms.DockStyle.Fill;
 			pg.KeyUp += new System.Windows.Forms.KeyEventHandler(this.property_changed);
 			pg.SelectedGridItemChanged += new System.Windows.Forms.SelectedGridItemChangedEventHandler(this.property_changed_2);
+			pg.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this.property_changed_3);
 
 			//add property grid
 			property_panel.Controls.Add(pg); 
@@ -1360,6 +1361,11 @@ namespace miraformlite
 		}
 
 		private void property_changed_2(object sender, SelectedGridItemChangedEventArgs e)
+		{
+			img.Invalidate();
+		}
+
+		private void property_changed_3(object s, PropertyValueChangedEventArgs e)
 		{
 			img.Invalidate();
 		}
