@@ -17,7 +17,7 @@ namespace miraliblite
 
 		public static void init()
 		{
-			u.exepath = Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location);
+			u.exepath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
 			u.datapath = Path.Combine(u.exepath, "layouts");
 			Directory.CreateDirectory(u.datapath);
 			u.xo = new xobj();

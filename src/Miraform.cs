@@ -661,6 +661,9 @@ namespace miraformlite
 			u.xo.xl.bmzoom = null;	
 			u.xo.xl.xitems.Clear();
 			u.xo.xl.xname = "";
+			u.xo.xl.csvfile = "";
+			u.xo.xl.dbconn = "";
+			u.xo.xl.dbtable = "";
 			zoom_to_toolbar(u.xo.zoom);
 
 			//property grid
@@ -1233,7 +1236,7 @@ namespace miraformlite
 						rect.Height += os_h;
 					}
 					break;
-				case 2: // resize ne
+				case 2: // resize sw
 					// On west and north handles X or Y moves by the delta while the size shrinks
 					// by the same amount, so the opposite edge stays put. For example, X=10 W=50
 					// dragged by +5 gives X=15 W=45, and the right edge remains at 60.
@@ -1247,7 +1250,7 @@ namespace miraformlite
 						rect.Height+= os_h;
 					}
 					break;
-				case 3: // resize sw
+				case 3: // resize ne
 					if (rect.Width + os_w > 1)
 					{
 						rect.Width += os_w;
