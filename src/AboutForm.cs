@@ -27,13 +27,13 @@ namespace miraformlite
 			// 
 			this.l_about.Location = new System.Drawing.Point(8, 12);
 			this.l_about.Name = "l_about";
-			this.l_about.Size = new System.Drawing.Size(272, 40);
-			this.l_about.Text = "Gartalia Form Designer Lite\nLay out labels and fields over a scanned form, print it and fill it in.";
+			this.l_about.Size = new System.Drawing.Size(272, 48);
+			this.l_about.Text = "Gartalia Form Designer Lite\nLay out labels and fields over a scanned form,\nprint it and fill it in.";
 			// 
 			// b_ok
 			// 
 			this.b_ok.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.b_ok.Location = new System.Drawing.Point(205, 60);
+			this.b_ok.Location = new System.Drawing.Point(205, 64);
 			this.b_ok.Name = "b_ok";
 			this.b_ok.TabIndex = 0;
 			this.b_ok.Text = "OK";
@@ -42,7 +42,7 @@ namespace miraformlite
 			// 
 			this.AcceptButton = this.b_ok;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(288, 92);
+			this.ClientSize = new System.Drawing.Size(288, 96);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 																		  this.l_about,
 																		  this.b_ok});
