@@ -1368,7 +1368,7 @@ namespace miraformlite
 			img.Invalidate();
 		}
 
-		private void property_changed_3(object s, PropertyValueChangedEventArgs e)
+		private void property_changed_3(object sender, PropertyValueChangedEventArgs e)
 		{
 			img.Invalidate();
 		}
