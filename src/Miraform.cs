@@ -1029,8 +1029,8 @@ namespace miraformlite
 		private void l_save_as_Click(object sender, System.EventArgs e)
 		{
 			// The old name must be captured before layout_name overwrites it, because it locates
-			// the existing .img file to copy. File.Copy without overwrite throws if the target
-			// image already exists.
+			// the existing .img file to copy. Under the same name the image is already in place,
+			// and an image of another layout under the new name is overwritten, like its .xml.
 			string os_name = u.xo.xl.xname;
 			if (! layout_name())
 			{
@@ -1038,9 +1038,9 @@ namespace miraformlite
 			}
 			// copy image file
 			layout_save();
-			if (u.xo.xl.bg)
+			if (u.xo.xl.bg && string.Compare(os_name, u.xo.xl.xname, true) != 0)
 			{
-				System.IO.File.Copy(u.datapath + "/" + os_name + ".img", u.datapath + "/" + u.xo.xl.xname + ".img");
+				System.IO.File.Copy(u.datapath + "/" + os_name + ".img", u.datapath + "/" + u.xo.xl.xname + ".img", true);
 				FileAttributes attrib = FileAttributes.Normal;
 				System.IO.File.SetAttributes(u.datapath + "/" + u.xo.xl.xname + ".img", attrib);
 			}
@@ -1507,17 +1507,17 @@ namespace miraformlite
 				System.IO.Directory.CreateDirectory(os_fn + @"\help");
 
 				// copy executable
-				System.IO.File.Copy(u.exepath + @"\miraformviewlite.exe", os_fn + @"\miraformviewlite.exe");
+				System.IO.File.Copy(u.exepath + @"\miraformviewlite.exe", os_fn + @"\miraformviewlite.exe", true);
 				// copy dll
-				System.IO.File.Copy(u.exepath + @"\miraliblite.dll", os_fn + @"\miraliblite.dll");
+				System.IO.File.Copy(u.exepath + @"\miraliblite.dll", os_fn + @"\miraliblite.dll", true);
 				// copy help file
-				System.IO.File.Copy(u.exepath + @"\lite\help\miraformviewerlite.htm", os_fn + @"\help\miraformviewerlite.htm");
+				System.IO.File.Copy(u.exepath + @"\lite\help\miraformviewerlite.htm", os_fn + @"\help\miraformviewerlite.htm", true);
 				// copy layout
-				System.IO.File.Copy(u.datapath + "\\" + u.xo.xl.xname + ".xml", os_fn + @"\layout\layout.xml");
+				System.IO.File.Copy(u.datapath + "\\" + u.xo.xl.xname + ".xml", os_fn + @"\layout\layout.xml", true);
 				// copy image
 				if (u.xo.xl.bg)
 				{
-					System.IO.File.Copy(u.datapath + "\\" + u.xo.xl.xname + ".img", os_fn + @"\layout\layout.img");
+					System.IO.File.Copy(u.datapath + "\\" + u.xo.xl.xname + ".img", os_fn + @"\layout\layout.img", true);
 				}
 			}
 		}

@@ -145,6 +145,12 @@ public class designer : IDisposable
 		ui.answer("copy", "OK");
 		ui.call(this.f, "l_save_as_Click", null, EventArgs.Empty);
 		Assert.True(File.Exists(Path.Combine(this.dir, "copy.img")));
+		// again under the same name, then onto the existing form.img
+		ui.answer("copy", "OK");
+		ui.call(this.f, "l_save_as_Click", null, EventArgs.Empty);
+		Assert.Equal(new FileInfo(this.scan).Length, new FileInfo(Path.Combine(this.dir, "copy.img")).Length);
+		ui.answer("form", "OK");
+		ui.call(this.f, "l_save_as_Click", null, EventArgs.Empty);
 
 		xlayout os_xl = u.xo.xl;
 		ui.answer("form", "Load");

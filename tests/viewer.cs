@@ -102,6 +102,10 @@ public class viewer : IDisposable
 		u.load_layout("order");
 		ui.answer(Path.Combine(this.dir, "export"), "Save");
 		ui.call(f, "m_export_Click", null, EventArgs.Empty);
+		u.xo.xl.csvfile = Path.Combine(this.dir, "orders2.csv");
+		u.save_layout(u.xo.xl);
+		ui.answer(Path.Combine(this.dir, "export"), "Save");
+		ui.call(f, "m_export_Click", null, EventArgs.Empty);
 		f.Dispose();
 		string os_ex = Path.Combine(this.dir, "export");
 		Assert.True(File.Exists(Path.Combine(os_ex, "miraformviewlite.exe")));
@@ -109,6 +113,6 @@ public class viewer : IDisposable
 		Assert.True(File.Exists(Path.Combine(os_ex, "help", "miraformviewerlite.htm")));
 		this.save(Path.Combine(os_ex, "layout"), "layout", "bolt", "2");
 		Assert.NotNull(u.xo.xl.bmzoom);
-		Assert.Equal("bolt,2", File.ReadAllLines(u.xo.xl.csvfile)[1]);
+		Assert.Equal("bolt,2", File.ReadAllLines(Path.Combine(this.dir, "orders2.csv"))[1]);
 	}
 }
