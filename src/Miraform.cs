@@ -96,7 +96,6 @@ namespace miraformlite
 			InitializeComponent();
 
 			miraliblite.u.init();
-			u.xo.xl = u.xo.xl;
 			u.xo.xl.path = u.datapath;
 
 			init_form();
@@ -1340,9 +1339,8 @@ namespace miraformlite
 				// background must be force to white
 				gr.Clear(System.Drawing.Color.White);
 			}
-			foreach(object o in u.xo.xl.xitems)
+			foreach(iitem i in u.xo.xl.xitems)
 			{
-				iitem i = (iitem)o;
 				// Items are drawn in list order, so later items paint over earlier ones, and the
 				// selected item is flagged for highlighted drawing.
 				i.draw(gr, (i == this.xsel), u.xo.zoom);
