@@ -720,11 +720,10 @@ namespace miraformlite
 				attrib = System.IO.File.GetAttributes(a_fn);
 				if((attrib | FileAttributes.ReadOnly) != 0)
 				{
-					attrib = FileAttributes.Normal;
 					// The image is copied to datapath/<xname>.img with overwrite, and the copy's
 					// attributes are reset to Normal so it does not stay read-only.
 					System.IO.File.Copy(a_fn,  u.datapath + "/" + u.xo.xl.xname + ".img", true);
-					System.IO.File.SetAttributes(u.datapath + "/" + u.xo.xl.xname + ".img", attrib);
+					System.IO.File.SetAttributes(u.datapath + "/" + u.xo.xl.xname + ".img", FileAttributes.Normal);
 				}
 				else
 				{
@@ -880,9 +879,7 @@ namespace miraformlite
 			if(openImageDialog.ShowDialog() == DialogResult.OK)
 			{
 				fn = openImageDialog.FileName;
-				bool os_ok;
-				os_ok = this.import_image(fn);
-				if (! os_ok)
+				if (! this.import_image(fn))
 				{
 					u.mb_ok("'" + fn + "' is not a valid image file");
 					// The file dialog can change the process's current directory, so every exit
@@ -1040,8 +1037,7 @@ namespace miraformlite
 			if (u.xo.xl.bg && string.Compare(os_name, u.xo.xl.xname, true) != 0)
 			{
 				System.IO.File.Copy(u.datapath + "/" + os_name + ".img", u.datapath + "/" + u.xo.xl.xname + ".img", true);
-				FileAttributes attrib = FileAttributes.Normal;
-				System.IO.File.SetAttributes(u.datapath + "/" + u.xo.xl.xname + ".img", attrib);
+				System.IO.File.SetAttributes(u.datapath + "/" + u.xo.xl.xname + ".img", FileAttributes.Normal);
 			}
 			this.changed = false;
 		}
