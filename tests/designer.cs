@@ -10,7 +10,7 @@ using miraliblite;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The designer's jobs, run through Miraform's own handlers; dialogs are answered as a user would.
+/// The designer, run through Miraform's own handlers; dialogs are answered as a user would.
 /// </summary>
 public class designer : IDisposable
 {

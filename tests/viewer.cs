@@ -10,7 +10,7 @@ using miraformviewlite;
 using miraliblite;
 
 /// <summary>
-/// The viewer's jobs: a layout saved by the designer, filled in and saved as a record.
+/// The viewer: a layout saved by the designer, filled in and saved as a record.
 /// </summary>
 public class viewer : IDisposable
 {
